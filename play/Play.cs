@@ -102,8 +102,8 @@ public static class Play
     {
         StartGame title = Make("title", 0f, 0f).AddComponent<StartGame>();
         title.GetComponent<SpriteRenderer>().sprite = new Sprite { name = "title" };
-        title.instruction = new Sprite[] { new Sprite { name = "page1" }, new Sprite { name = "page2" } };
-        title.iceCreams = new GameObject[] { Make("iceCream", -4f, -2f), Make("iceCream", 4f, -2f) };
+        title.instruction = new[] { new Sprite { name = "page1" }, new Sprite { name = "page2" } };
+        title.iceCreams = new[] { Make("iceCream", -4f, -2f), Make("iceCream", 4f, -2f) };
     }
 
     static void MainScene()
@@ -118,15 +118,15 @@ public static class Play
         Make("border", -12.1f, 0f, false).tag = "Border";
 
         TerrainMover mover = Make("mover", 0f, 0f, false).AddComponent<TerrainMover>();
-        mover.terrainPlaces = new GameObject[] { Ground(-12.1f), Ground(65.9f) };
+        mover.terrainPlaces = new[] { Ground(-12.1f), Ground(65.9f) };
         Spawner spawner = Make("spawner", 0f, 0f, false).AddComponent<Spawner>();
         spawner.gameObject.tag = "Respawn";
         spawner.train = mover;
-        spawner.sweetArray = new GameObject[] { Item<SweetScript>("sweet") };
-        spawner.obstacleArray = new GameObject[] { Item<GarbageScript>("garbage") };
+        spawner.sweetArray = new[] { Item<SweetScript>("sweet") };
+        spawner.obstacleArray = new[] { Item<GarbageScript>("garbage") };
 
         GameManager manager = Make("manager", 0f, 0f, false).AddComponent<GameManager>();
-        manager.lights = new GameObject[] { Make("light1", -1f, 3f), Make("light2", 0f, 3f), Make("light3", 1f, 3f) };
+        manager.lights = new[] { Make("light1", -1f, 3f), Make("light2", 0f, 3f), Make("light3", 1f, 3f) };
         manager.mover = mover;
         manager.tPieces = Array.ConvertAll(mover.terrainPlaces, p => p.GetComponent<TerrainPiece>());
         manager.bScroll = Make("background", 0f, 0f).AddComponent<BackgroundScroll>();

@@ -117,6 +117,7 @@ public class GameTests
         GameObject first = mover.terrainPlaces[0];
         Play.Run(16.2f, false);
         Assert.Same(first, mover.terrainPlaces[1]);
+        Assert.NotSame(first, mover.terrainPlaces[0]);
         Assert.InRange(first.transform.position.x, 64.5f, 65.9f);
     }
 
