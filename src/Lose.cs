@@ -25,6 +25,11 @@ public class Lose : MonoBehaviour
             }
         }
 
+        if (Input.GetKeyUp("space"))
+        {
+            timeHeld = 0;
+        }
+
         // The restart waits waitime seconds after the screen loads, so a release from the last run
         // does not skip it.
         if(Input.GetKeyUp("space") && ((Time.time - losstime) >= waitime))

@@ -22,6 +22,7 @@ public class StartGame : MonoBehaviour
 
         if (Input.GetKeyUp("space"))
         { 
+           timeHeld = 0;
            // The third release loads the game; the first two show instruction[0] and
            // instruction[1].
            if(count == 2)

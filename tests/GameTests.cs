@@ -22,9 +22,9 @@ public class GameTests
         Play.Run(3.1f, false);
     }
 
-    static void Press()
+    static void Press(float seconds = 0.02f)
     {
-        Play.Run(0.02f, true);
+        Play.Run(seconds, true);
         Play.Run(0.02f, false);
     }
 
@@ -41,9 +41,9 @@ public class GameTests
         Play.Open("StartScene");
         Press();
         Assert.Null(Find("iceCream"));
-        Press();
+        Press(2.5f);
         Assert.Equal("page2", Find("title").GetComponent<SpriteRenderer>().sprite.name);
-        Press();
+        Press(2.5f);
         Assert.Equal("MainScene", SceneManager.current);
     }
 
@@ -182,23 +182,21 @@ public class GameTests
     public void LoseScreenRestartsOnlyAfterTheWaitAndQuitsAfterFiveSeconds()
     {
         Play.Open("LoseScene");
-        Press();
+        Press(0.8f);
         Assert.Equal("LoseScene", SceneManager.current);
-        Play.Run(1f, false);
-        Press();
+        Press(4.5f);
         Assert.Equal("MainScene", SceneManager.current);
         Play.Open("LoseScene");
         Play.Run(5.1f, true);
         Assert.True(Application.quit);
     }
 
-    // The title's hold quits after 5 s in all, not only in one hold.
     [Fact]
     public void StartPlaysTypedStepsAndAnswersUsage()
     {
         StringWriter screen = new StringWriter();
         System.Console.SetOut(screen);
-        System.Console.SetIn(new StringReader("hold 0.1\njump\nhold 4.94\nwait 1\n"));
+        System.Console.SetIn(new StringReader("hold 0.1\njump\nhold 5.1\n"));
         Play.Main();
         Assert.Contains("StartScene\n  title 0.00, 0.00 page1\n", screen.ToString());
         Assert.Contains("\nusage: ", screen.ToString());
