@@ -25,7 +25,7 @@ public class GameManager : MonoBehaviour
     {
         // Only the first score digit is created here, offset 1.4 units right of scorePos and
         // parented to it.
-        scoreBoard[0] = Instantiate(digits[0], new Vector2(scorePos.transform.position.x + 1.4f, scorePos.transform.position.y), Quaternion.identity) as GameObject;
+        scoreBoard[0] = Instantiate(digits[0], new Vector2(scorePos.transform.position.x + 1.4f, scorePos.transform.position.y), Quaternion.identity);
         scoreBoard[0].transform.parent = scorePos.transform;
 
     }

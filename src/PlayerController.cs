@@ -25,7 +25,7 @@ public class PlayerController : MonoBehaviour
         for (int i = 0; i < number.Length; i++)
         {
             Destroy(manager.scoreBoard[i]);
-            manager.scoreBoard[i] = Instantiate(manager.digits[number[i] - '0'], new Vector2(manager.scorePos.transform.position.x + 1.4f * (i + 1), manager.scorePos.transform.position.y), Quaternion.identity) as GameObject;
+            manager.scoreBoard[i] = Instantiate(manager.digits[number[i] - '0'], new Vector2(manager.scorePos.transform.position.x + 1.4f * (i + 1), manager.scorePos.transform.position.y), Quaternion.identity);
             manager.scoreBoard[i].transform.parent = manager.scorePos.transform;
         }
     }

@@ -54,7 +54,7 @@ public class Spawner : MonoBehaviour
     {
         float y = Random.Range(1.2f, 4.5f);
         position = new Vector2(11.5f, y);
-        GameObject newSweet = Instantiate(sweetArray[Random.Range(0, sweetArray.Length)], position, Quaternion.identity) as GameObject;
+        GameObject newSweet = Instantiate(sweetArray[Random.Range(0, sweetArray.Length)], position, Quaternion.identity);
         // Parenting to terrainPlaces[1] makes the item scroll with the leading terrain piece.
         newSweet.transform.parent = train.terrainPlaces[1].transform;
         lastSweet = reducedTime;
@@ -75,7 +75,7 @@ public class Spawner : MonoBehaviour
     {
         float y = Random.Range(1f, 5.5f);
         position = new Vector2(11.5f, y);
-        GameObject newGarbage = Instantiate(obstacleArray[Random.Range(0, obstacleArray.Length)], position, Quaternion.identity) as GameObject;
+        GameObject newGarbage = Instantiate(obstacleArray[Random.Range(0, obstacleArray.Length)], position, Quaternion.identity);
         newGarbage.transform.parent = train.terrainPlaces[1].transform;
     }
 }
